@@ -23,6 +23,8 @@ namespace SyvoDor
         private System.Windows.Forms.ImageList ımageList1;
         private AddinExpress.MSO.ADXRibbonButton ayarlar;
         private AddinExpress.MSO.ADXRibbonButton raporlar;
+        private AddinExpress.MSO.ADXRibbonButton tcsmsgonder;
+        private AddinExpress.MSO.ADXRibbonButton tcozelsmsgonder;
         public static string Cuser_name;
         public static string Cuser_pass;
         List<GSM_Numbers> numbers = new List<GSM_Numbers>();
@@ -62,6 +64,8 @@ namespace SyvoDor
             this.ozelsmsgonder = new AddinExpress.MSO.ADXRibbonButton(this.components);
             this.adxRibbonSeparator4 = new AddinExpress.MSO.ADXRibbonSeparator(this.components);
             this.raporlar = new AddinExpress.MSO.ADXRibbonButton(this.components);
+            this.tcsmsgonder = new AddinExpress.MSO.ADXRibbonButton(this.components);
+            this.tcozelsmsgonder = new AddinExpress.MSO.ADXRibbonButton(this.components);
             this.adxExcelEvents = new AddinExpress.MSO.ADXExcelAppEvents(this.components);
             // 
             // adxRibbonTab1
@@ -114,6 +118,8 @@ namespace SyvoDor
             this.adxRibbonGroup2.Controls.Add(this.ozelsmsgonder);
             this.adxRibbonGroup2.Controls.Add(this.adxRibbonSeparator4);
             this.adxRibbonGroup2.Controls.Add(this.raporlar);
+            this.adxRibbonGroup2.Controls.Add(this.tcsmsgonder);
+            this.adxRibbonGroup2.Controls.Add(this.tcozelsmsgonder);
             this.adxRibbonGroup2.Id = "adxRibbonGroup_2a112868024642978fdd4c59219c9840";
             this.adxRibbonGroup2.ImageTransparentColor = System.Drawing.Color.Transparent;
             this.adxRibbonGroup2.Ribbons = ((AddinExpress.MSO.ADXRibbons)((AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook | AddinExpress.MSO.ADXRibbons.adxrbExcelWorksheet)
@@ -167,6 +173,30 @@ namespace SyvoDor
                         | AddinExpress.MSO.ADXRibbons.adxrbExcelChart));
             this.raporlar.Size = AddinExpress.MSO.ADXRibbonXControlSize.adxrcBig;
             this.raporlar.OnClick += new AddinExpress.MSO.ADXRibbonOnAction_EventHandler(this.raporlar_OnClick);
+            // 
+            // tcsmsgonder
+            // 
+            this.tcsmsgonder.Caption = "TC SMS Gönder";
+            this.tcsmsgonder.Id = "adxRibbonButton_3c1f0e9a7b2d4e6f8a9b0c1d2e3f4a5b";
+            this.tcsmsgonder.Image = 4;
+            this.tcsmsgonder.ImageList = this.ımageList1;
+            this.tcsmsgonder.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.tcsmsgonder.Ribbons = ((AddinExpress.MSO.ADXRibbons)((AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook | AddinExpress.MSO.ADXRibbons.adxrbExcelWorksheet)
+                        | AddinExpress.MSO.ADXRibbons.adxrbExcelChart));
+            this.tcsmsgonder.Size = AddinExpress.MSO.ADXRibbonXControlSize.adxrcBig;
+            this.tcsmsgonder.OnClick += new AddinExpress.MSO.ADXRibbonOnAction_EventHandler(this.tcsmsgonder_OnClick);
+            // 
+            // tcozelsmsgonder
+            // 
+            this.tcozelsmsgonder.Caption = "TC Özel SMS Gönder";
+            this.tcozelsmsgonder.Id = "adxRibbonButton_9d8e7f6a5b4c4d3e9f2a1b0c9d8e7f6a";
+            this.tcozelsmsgonder.Image = 6;
+            this.tcozelsmsgonder.ImageList = this.ımageList1;
+            this.tcozelsmsgonder.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.tcozelsmsgonder.Ribbons = ((AddinExpress.MSO.ADXRibbons)((AddinExpress.MSO.ADXRibbons.adxrbExcelWorkbook | AddinExpress.MSO.ADXRibbons.adxrbExcelWorksheet)
+                        | AddinExpress.MSO.ADXRibbons.adxrbExcelChart));
+            this.tcozelsmsgonder.Size = AddinExpress.MSO.ADXRibbonXControlSize.adxrcBig;
+            this.tcozelsmsgonder.OnClick += new AddinExpress.MSO.ADXRibbonOnAction_EventHandler(this.tcozelsmsgonder_OnClick);
             // 
             // adxExcelEvents
             // 
@@ -232,7 +262,7 @@ namespace SyvoDor
             newSplash.ShowDialog();
             Application.Run();
         }
-        string HttpPost(string uriString)
+        internal string HttpPost(string uriString)
         {       
             System.Net.WebRequest webRequest = System.Net.WebRequest.Create(uriString);
             webRequest.ContentType = "application/x-www-form-urlencoded";
@@ -291,7 +321,7 @@ namespace SyvoDor
             int nullcount = 0;
 
             Cursor.Current = Cursors.WaitCursor;
-            Thread.Sleep(100);
+            splashsceen.Bekle();
             
             while ((ExcelApp.Cells[sayirows, rng.Column] as Excel.Range).Value != null || (ExcelApp.Cells[sayirows, rng.Column] as Excel.Range).Value != "")
             {
@@ -494,7 +524,7 @@ namespace SyvoDor
 
 
             Cursor.Current = Cursors.WaitCursor;
-            Thread.Sleep(100);
+            splashsceen.Bekle();
 
            while ((ExcelApp.Cells[sayirows, rng.Column] as Excel.Range).Value2 != null || (ExcelApp.Cells[sayirows, rng.Column] as Excel.Range).Value2 != "")
             {
@@ -751,7 +781,7 @@ namespace SyvoDor
             int nullcount = 0;
 
             Cursor.Current = Cursors.WaitCursor;
-            Thread.Sleep(100);
+            splashsceen.Bekle();
 
             while ((ExcelApp.Cells[sayirows, rng.Column] as Excel.Range).Value != "")
             {
@@ -892,7 +922,7 @@ namespace SyvoDor
 
 
             Cursor.Current = Cursors.WaitCursor;
-            Thread.Sleep(100);
+            splashsceen.Bekle();
 
             while ((ExcelApp.Cells[sayirows, rng.Column] as Excel.Range).Value2 != "")
             {
@@ -1070,6 +1100,25 @@ namespace SyvoDor
                     throw ex;
                 }
 
+            }
+            return stringToReturn;
+        }
+
+        public static string EncryptIt(string toEncrypt)
+        {
+            string stringToReturn = string.Empty;
+            if (!string.IsNullOrEmpty(toEncrypt))
+            {
+                byte[] key = System.Text.Encoding.ASCII.GetBytes("KEY_HERE");
+                byte[] IV = System.Text.Encoding.ASCII.GetBytes("IV__HERE");
+
+                MemoryStream ms = new MemoryStream();
+                System.Security.Cryptography.DESCryptoServiceProvider des = new System.Security.Cryptography.DESCryptoServiceProvider();
+                System.Security.Cryptography.CryptoStream cs = new System.Security.Cryptography.CryptoStream(ms, des.CreateEncryptor(key, IV), System.Security.Cryptography.CryptoStreamMode.Write);
+                byte[] inputByteArray = System.Text.Encoding.UTF8.GetBytes(toEncrypt);
+                cs.Write(inputByteArray, 0, inputByteArray.Length);
+                cs.FlushFinalBlock();
+                stringToReturn = Convert.ToBase64String(ms.ToArray());
             }
             return stringToReturn;
         }

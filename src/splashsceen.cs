@@ -68,9 +68,10 @@ namespace SyvoDor
             AddinModule.stopporg = 1;
         }
 
+        // Shown comes before the modal loop has started; the splash counts as open once the loop runs
         private void splashsceen_Shown(object sender, EventArgs e)
         {
-            acik = this;
+            BeginInvoke(new MethodInvoker(delegate { acik = this; }));
         }
 
         // Application.Exit() on the handler's thread: the splash is hidden on its own thread, not closed

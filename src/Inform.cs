@@ -16,6 +16,7 @@ namespace SyvoDor
 
         public Inform()
         {
+            splashsceen.Kapanmasini(); // the handler's Application.Exit() has hidden the splash
             InitializeComponent();
         }
 

@@ -31,6 +31,7 @@ namespace SyvoDor
 
         public smsgonder()
         {
+            splashsceen.Kapanmasini(); // the handler's Application.Exit() has hidden the splash
             InitializeComponent();
         }
 

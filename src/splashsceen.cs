@@ -6,13 +6,14 @@ namespace SyvoDor
 {
     // Shown from the handler's second thread (AddinModule.splash) while the cells are read.
     // Mono's Windows Forms hangs when two threads do window work at once, so the splash
-    // hides on its own thread while the handler waits for it.
+    // hides and closes on its own thread, and the handler's next window waits for that (Kapanmasini).
     public class splashsceen : Form
     {
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Button durdur;
         private static volatile splashsceen acik;
         private static int stop;
+        private static readonly ManualResetEvent kapandi = new ManualResetEvent(true);
 
         // 1 hides the splash that is on screen (waiting for it to open first)
         public static int stopsplash
@@ -24,12 +25,14 @@ namespace SyvoDor
                 if (value == 1)
                 {
                     Gizle();
+                    Kapanmasini();
                 }
             }
         }
 
         public splashsceen()
         {
+            kapandi.Reset();
             InitializeComponent();
         }
 
@@ -54,6 +57,7 @@ namespace SyvoDor
             // splashsceen
             // 
             this.ClientSize = new System.Drawing.Size(220, 85);
+            this.ControlBox = false;
             this.Controls.Add(this.label1);
             this.Controls.Add(this.durdur);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
@@ -93,11 +97,29 @@ namespace SyvoDor
             }
         }
 
+        // Waits until the splash's thread has closed it
+        public static void Kapanmasini()
+        {
+            kapandi.WaitOne();
+        }
+
+        // Hides the splash on its thread, which then closes it. The thread stays in AddinModule.splash's
+        // Application.Run() and pumps no more messages: Mono's Application.ExitThread would end every thread's loop.
         private static void Gizle()
         {
             Bekle();
             splashsceen s = acik;
-            s.Invoke(new MethodInvoker(delegate { s.Hide(); acik = null; }));
+            s.Invoke(new MethodInvoker(delegate
+            {
+                s.Hide();
+                acik = null;
+                s.BeginInvoke(new MethodInvoker(delegate
+                {
+                    s.Dispose();
+                    kapandi.Set();
+                    Thread.Sleep(Timeout.Infinite);
+                }));
+            }));
         }
     }
 }

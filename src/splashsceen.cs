@@ -78,7 +78,7 @@ namespace SyvoDor
             BeginInvoke(new MethodInvoker(delegate { acik = this; }));
         }
 
-        // Application.Exit() on the handler's thread: the splash is hidden on its own thread, not closed
+        // Application.Exit() on the handler's thread must not close the splash: it is hidden and closed on its own thread
         private void splashsceen_FormClosing(object sender, FormClosingEventArgs e)
         {
             e.Cancel = true;

@@ -27,7 +27,7 @@ public static class Start
         if (args.Length > 2)
         {
             Click(addin, args[2]);
-            Environment.Exit(0); // the splash thread never ends
+            return;
         }
         foreach (ADXRibbonTab tab in addin.GetContainer().Components.OfType<ADXRibbonTab>())
         {

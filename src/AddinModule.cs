@@ -257,6 +257,7 @@ namespace SyvoDor
         private void splash()
         {
 
+            Thread.CurrentThread.IsBackground = true;
             splashsceen newSplash = new splashsceen();
             splashsceen.stopsplash = 0;
             newSplash.ShowDialog();
@@ -267,11 +268,13 @@ namespace SyvoDor
             System.Net.WebRequest webRequest = System.Net.WebRequest.Create(uriString);
             webRequest.ContentType = "application/x-www-form-urlencoded";
             webRequest.Method = "POST";
-            webRequest.GetRequestStream();      
-            System.Net.WebResponse webResponse = webRequest.GetResponse();      
-            if (webResponse==null) {return "";}
-            System.IO.StreamReader sr = new System.IO.StreamReader(webResponse.GetResponseStream());
-            return sr.ReadToEnd().Trim();
+            webRequest.GetRequestStream().Close();      
+            using (System.Net.WebResponse webResponse = webRequest.GetResponse())
+            {
+                if (webResponse==null) {return "";}
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(webResponse.GetResponseStream()))
+                    return sr.ReadToEnd().Trim();
+            }
         }
         private void smsgonder_OnClick(object sender, AddinExpress.MSO.IRibbonControl control, bool pressed)
         {
@@ -402,7 +405,7 @@ namespace SyvoDor
                 {
 
                    
-                    numberslist.numbers_grid_DataSource = numbers.GroupBy(x => x.Numaralar).ToList(); ;
+                    numberslist.numbers_grid_DataSource = numbers.GroupBy(x => x.Numaralar).Select(g => g.First()).ToList(); ;
                 }
                 
                 numberslist.ShowDialog();
@@ -843,7 +846,7 @@ namespace SyvoDor
                 {
 
 
-                    numberslist.numbers_grid_DataSource = numbers.GroupBy(x => x.Numaralar).ToList(); ;
+                    numberslist.numbers_grid_DataSource = numbers.GroupBy(x => x.Numaralar).Select(g => g.First()).ToList(); ;
                 }
 
                 numberslist.ShowDialog();

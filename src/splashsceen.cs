@@ -103,8 +103,8 @@ namespace SyvoDor
             kapandi.WaitOne();
         }
 
-        // Hides the splash on its thread, which then closes it. The thread stays in AddinModule.splash's
-        // Application.Run() and pumps no more messages: Mono's Application.ExitThread would end every thread's loop.
+        // Hides the splash on its thread, which then closes it. The thread, a background one, stays here
+        // and pumps no more messages: Mono's Application.ExitThread would end every thread's loop.
         private static void Gizle()
         {
             Bekle();

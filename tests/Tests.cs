@@ -100,6 +100,13 @@ public class Jobs
         return string.Join(" | ", grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(";", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
     }
 
+    // The property that the grid's column shows, then its rows
+    static string Listed(Form f)
+    {
+        DataGridView grid = Field<DataGridView>(f, "numbers_grid");
+        return grid.Columns[0].DataPropertyName + ": " + Rows(grid);
+    }
+
     // Lists the grid, types the message and presses Gönder: "rows => answer"
     static Func<Form, string> Send(string message)
     {
@@ -181,7 +188,7 @@ public class Jobs
     {
         Settings("test", "gizli", true);
         Open("A1:A3", "05321234567", "5321234567", "905331112233");
-        Assert.Equal(new[] { "SMS GÖNDER", "905321234567 | 905331112233" }, Click("SMS Gönder", f => Rows(Field<DataGridView>(f, "numbers_grid"))));
+        Assert.Equal(new[] { "SMS GÖNDER", "Numaralar: 905321234567 | 905331112233" }, Click("SMS Gönder", Listed));
         Open("A1:A2", "212 555 1212", "abc");
         Assert.Equal(new[] { "Bilgi", "Seçtiğiniz Alanda Geçerli bir GSM Numarası Bulunamadı." }, Click("SMS Gönder", f => Field<Label>(f, "label1").Text));
     }
@@ -208,11 +215,14 @@ public class Jobs
     }
 
     [Fact]
-    public void TcSmsGonder_SendsToTheValidIdNumbersOnly()
+    public void TcSmsGonder_SendsToTheValidIdNumbersOnly_DropsRepeatsWhenAsked()
     {
         Settings("test", "gizli", false);
         Open("A1:A2", "10000000146", "12345678901");
         Assert.Equal(new[] { "TC NO SMS GÖNDER", "10000000146 => OK 1" }, Click("TC SMS Gönder", Send("TC Merhaba")));
+        Settings("test", "gizli", true);
+        Open("A1:A2", "10000000146", "10000000146");
+        Assert.Equal(new[] { "TC NO SMS GÖNDER", "Numaralar: 10000000146" }, Click("TC SMS Gönder", Listed));
         Open("A1:A2", "12345678901", "abc");
         Assert.Equal(new[] { "Bilgi", "Seçtiğiniz Alanda Geçerli bir TC Kimlik No Bulunamadı." }, Click("TC SMS Gönder", f => Field<Label>(f, "label1").Text));
     }

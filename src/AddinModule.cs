@@ -405,7 +405,7 @@ namespace SyvoDor
                 {
 
                    
-                    numberslist.numbers_grid_DataSource = numbers.GroupBy(x => x.Numaralar).Select(g => g.First()).ToList(); ;
+                    numberslist.numbers_grid_DataSource = numbers.GroupBy(x => x.Numaralar).Select(g => g.First()).ToList();
                 }
                 
                 numberslist.ShowDialog();
@@ -846,7 +846,7 @@ namespace SyvoDor
                 {
 
 
-                    numberslist.numbers_grid_DataSource = numbers.GroupBy(x => x.Numaralar).Select(g => g.First()).ToList(); ;
+                    numberslist.numbers_grid_DataSource = numbers.GroupBy(x => x.Numaralar).Select(g => g.First()).ToList();
                 }
 
                 numberslist.ShowDialog();

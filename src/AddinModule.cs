@@ -346,34 +346,34 @@ namespace SyvoDor
                     break;
                 }
                 
-                    string tit = (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2.ToString();
+                    string numara = (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2.ToString();
 
-                    tit = System.Text.RegularExpressions.Regex.Replace(tit, @"[^\d]", "");
+                    numara = System.Text.RegularExpressions.Regex.Replace(numara, @"[^\d]", "");
                     
-                    if (tit.Length < 13 && tit.Length > 9)
+                    if (numara.Length < 13 && numara.Length > 9)
                     {
-                        if (tit.Length == 12 && tit.Substring(0, 3) == "905")
+                        if (numara.Length == 12 && numara.Substring(0, 3) == "905")
                         {
 
                             numbers.Add(new GSM_Numbers
                             {
-                                Numaralar = tit
+                                Numaralar = numara
                             });
                         }
-                        if (tit.Length == 11 && tit.Substring(0, 2) == "05")
+                        if (numara.Length == 11 && numara.Substring(0, 2) == "05")
                         {
 
                             numbers.Add(new GSM_Numbers
                             {
-                                Numaralar = "9" + tit
+                                Numaralar = "9" + numara
                             });
                         }
-                        if (tit.Length == 10 && tit.Substring(0, 1) == "5")
+                        if (numara.Length == 10 && numara.Substring(0, 1) == "5")
                         {
 
                             numbers.Add(new GSM_Numbers
                             {
-                                Numaralar = "90" + tit
+                                Numaralar = "90" + numara
                             });
                         }
 
@@ -554,7 +554,7 @@ namespace SyvoDor
                 }
 
 
-                   string tit = (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2.ToString();
+                   string numara = (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2.ToString();
                     string t1 = (xWSheet.Cells[sayirows, 1] as Excel.Range).Text == null ? string.Empty : (xWSheet.Cells[sayirows, 1] as Excel.Range).Text.ToString();
                     string t2 = (xWSheet.Cells[sayirows, 2] as Excel.Range).Text == null ? string.Empty : (xWSheet.Cells[sayirows, 2] as Excel.Range).Text.ToString();
                     string t3 = (xWSheet.Cells[sayirows, 3] as Excel.Range).Text == null ? string.Empty : (xWSheet.Cells[sayirows, 3] as Excel.Range).Text.ToString();
@@ -571,17 +571,17 @@ namespace SyvoDor
                     string t14 = (xWSheet.Cells[sayirows, 14] as Excel.Range).Text == null ? string.Empty : (xWSheet.Cells[sayirows, 14] as Excel.Range).Text.ToString();
                     string t15 = (xWSheet.Cells[sayirows, 15] as Excel.Range).Text == null ? string.Empty : (xWSheet.Cells[sayirows, 15] as Excel.Range).Text.ToString();
                     string t16 = (xWSheet.Cells[sayirows, 16] as Excel.Range).Text == null ? string.Empty : (xWSheet.Cells[sayirows, 16] as Excel.Range).Text.ToString();
-                    tit = System.Text.RegularExpressions.Regex.Replace(tit, @"[^\d]", "");
+                    numara = System.Text.RegularExpressions.Regex.Replace(numara, @"[^\d]", "");
                     
-                    if (tit.Length < 13 && tit.Length > 9)
+                    if (numara.Length < 13 && numara.Length > 9)
                     {
 
-                        if (tit.Length == 12 && tit.Substring(0, 3) == "905")
+                        if (numara.Length == 12 && numara.Substring(0, 3) == "905")
                         {
 
                             numbers_priv.Add(new GSM_Numbers_Private
                             {
-                                Numaralar = tit,
+                                Numaralar = numara,
                                 Alan1 = t1.ToString(),
                                 Alan2 = t2.ToString(),
                                 Alan3 = t3.ToString(),
@@ -601,12 +601,12 @@ namespace SyvoDor
                             });
 
                         }
-                        if (tit.Length == 11 && tit.Substring(0, 2) == "05")
+                        if (numara.Length == 11 && numara.Substring(0, 2) == "05")
                         {
 
                             numbers_priv.Add(new GSM_Numbers_Private
                             {
-                                Numaralar = "9" + tit,
+                                Numaralar = "9" + numara,
                                 Alan1 = t1.ToString(),
                                 Alan2 = t2.ToString(),
                                 Alan3 = t3.ToString(),
@@ -625,12 +625,12 @@ namespace SyvoDor
                                 Alan16 = t16.ToString()
                             });
                          }
-                        if (tit.Length == 10 && tit.Substring(0,1)=="5")
+                        if (numara.Length == 10 && numara.Substring(0,1)=="5")
                         {
 
                             numbers_priv.Add(new GSM_Numbers_Private
                             {
-                                Numaralar = "90" + tit,
+                                Numaralar = "90" + numara,
                                 Alan1 = t1.ToString(),
                                 Alan2 = t2.ToString(),
                                 Alan3 = t3.ToString(),
@@ -806,16 +806,16 @@ namespace SyvoDor
                     break;
                 }
 
-                string tit = (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2.ToString();
+                string numara = (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2.ToString();
 
-                tit = System.Text.RegularExpressions.Regex.Replace(tit, @"[^\d]", "");
+                numara = System.Text.RegularExpressions.Regex.Replace(numara, @"[^\d]", "");
 
-                  if (TcDogrulaV2(tit))
+                  if (TcDogrulaV2(numara))
                     {
 
                         numbers.Add(new GSM_Numbers
                         {
-                            Numaralar = tit
+                            Numaralar = numara
                         });
                     }
 
@@ -949,7 +949,7 @@ namespace SyvoDor
                 }
 
 
-                string tit = (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2.ToString();
+                string numara = (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, rng.Column] as Excel.Range).Value2.ToString();
                 string t1 = (xWSheet.Cells[sayirows, 1] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, 1] as Excel.Range).Value2.ToString();
                 string t2 = (xWSheet.Cells[sayirows, 2] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, 2] as Excel.Range).Value2.ToString();
                 string t3 = (xWSheet.Cells[sayirows, 3] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, 3] as Excel.Range).Value2.ToString();
@@ -966,14 +966,14 @@ namespace SyvoDor
                 string t14 = (xWSheet.Cells[sayirows, 14] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, 14] as Excel.Range).Value2.ToString();
                 string t15 = (xWSheet.Cells[sayirows, 15] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, 15] as Excel.Range).Value2.ToString();
                 string t16 = (xWSheet.Cells[sayirows, 16] as Excel.Range).Value2 == null ? string.Empty : (xWSheet.Cells[sayirows, 16] as Excel.Range).Value2.ToString();
-                tit = System.Text.RegularExpressions.Regex.Replace(tit, @"[^\d]", "");
+                numara = System.Text.RegularExpressions.Regex.Replace(numara, @"[^\d]", "");
 
-                    if (TcDogrulaV2(tit))
+                    if (TcDogrulaV2(numara))
                     {
 
                         numbers_priv.Add(new GSM_Numbers_Private
                         {
-                            Numaralar = tit,
+                            Numaralar = numara,
                             Alan1 = t1.ToString(),
                             Alan2 = t2.ToString(),
                             Alan3 = t3.ToString(),

@@ -282,21 +282,21 @@ namespace SyvoDor
             Thread newSplash = new Thread(new ThreadStart(splash));
             newSplash.Start();
             
-            bool control1 = true;
+            bool credentials_found = true;
 
             string username_ks = System.Configuration.ConfigurationManager.AppSettings["user_name"];
             string userpass_ks = System.Configuration.ConfigurationManager.AppSettings["user_pass"];
 
             if (username_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
             if (userpass_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
 
-            if (control1 == false)
+            if (credentials_found == false)
             {
                 splashsceen.stopsplash = 1;
                 MessageBox.Show("Kullanıcı Bilgileri Bulunamadı");
@@ -443,21 +443,21 @@ namespace SyvoDor
 
         private void raporlar_OnClick(object sender, AddinExpress.MSO.IRibbonControl control, bool pressed)
         {
-            bool control1 = true;
+            bool credentials_found = true;
 
             string username_ks = System.Configuration.ConfigurationManager.AppSettings["user_name"];
             string userpass_ks = System.Configuration.ConfigurationManager.AppSettings["user_pass"];
 
             if (username_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
             if (userpass_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
 
-            if (control1 == false)
+            if (credentials_found == false)
             {
                 MessageBox.Show("Kullanıcı Bilgileri Bulunamadı");
                 ayarlar newchild = new ayarlar();
@@ -480,21 +480,21 @@ namespace SyvoDor
             Thread newSplash = new Thread(new ThreadStart(splash));
             newSplash.Start();
 
-            bool control1 = true;
+            bool credentials_found = true;
 
             string username_ks = System.Configuration.ConfigurationManager.AppSettings["user_name"];
             string userpass_ks = System.Configuration.ConfigurationManager.AppSettings["user_pass"];
 
             if (username_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
             if (userpass_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
 
-            if (control1 == false)
+            if (credentials_found == false)
             {
 
                 splashsceen.stopsplash = 1;
@@ -743,21 +743,21 @@ namespace SyvoDor
             Thread newSplash = new Thread(new ThreadStart(splash));
             newSplash.Start();
 
-            bool control1 = true;
+            bool credentials_found = true;
 
             string username_ks = System.Configuration.ConfigurationManager.AppSettings["user_name"];
             string userpass_ks = System.Configuration.ConfigurationManager.AppSettings["user_pass"];
 
             if (username_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
             if (userpass_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
 
-            if (control1 == false)
+            if (credentials_found == false)
             {
                 splashsceen.stopsplash = 1;
                 MessageBox.Show("Kullanıcı Bilgileri Bulunamadı");
@@ -879,21 +879,21 @@ namespace SyvoDor
             Thread newSplash = new Thread(new ThreadStart(splash));
             newSplash.Start();
 
-            bool control1 = true;
+            bool credentials_found = true;
 
             string username_ks = System.Configuration.ConfigurationManager.AppSettings["user_name"];
             string userpass_ks = System.Configuration.ConfigurationManager.AppSettings["user_pass"];
 
             if (username_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
             if (userpass_ks == "")
             {
-                control1 = false;
+                credentials_found = false;
             }
 
-            if (control1 == false)
+            if (credentials_found == false)
             {
 
                 splashsceen.stopsplash = 1;

@@ -13,9 +13,9 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class Jobs
+public class RibbonButtons
 {
-    static Jobs()
+    static RibbonButtons()
     {
         // the provider stand-in, in a domain of its own, on a port of the tests' own
         new Thread(() =>
@@ -167,7 +167,7 @@ public class Jobs
     }
 
     [Fact]
-    public void EveryJob_WithoutAnAccount_SaysSoThenOpensAyarlar()
+    public void EveryButton_WithoutAnAccount_SaysSoThenOpensAyarlar()
     {
         Settings("", "", false);
         Open("A1", "05321234567");
